@@ -552,6 +552,14 @@ namespace ExcelAddin
         internal RibbonGroup adminGroup;
         internal RibbonDropDown openDropDown;
         internal RibbonDropDown editDropDown;
+        internal RibbonButton signInBtn;
+        internal RibbonButton signOutBtn;
+        internal RibbonButton createReportBtn;
+        internal RibbonButton synchronizeBtn;
+        internal RibbonButton helpBtn;
+        internal RibbonButton aboutBtn;
+        internal RibbonGallery accountGallery;
+        internal RibbonGallery refreshGallery;
 
         public TellazoRibbon()
             : base(Globals.Factory.GetRibbonFactory())

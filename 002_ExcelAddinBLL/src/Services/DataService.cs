@@ -298,6 +298,10 @@ namespace ExcelAddin.BLL.Services
             var reader = new StreamReader(dataStream);
             var result = reader.ReadToEnd();
             var resultData = JsonConvert.DeserializeObject<T>(result);
+            // Closing the stream hands the connection back; an open one holds it until it is
+            // collected, and later calls to the same host wait for it.
+            reader.Close();
+            dataStream.Close();
 
             return resultData;
         }

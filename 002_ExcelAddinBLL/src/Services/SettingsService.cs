@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 
 namespace ExcelAddin.BLL.Services
@@ -20,9 +21,10 @@ namespace ExcelAddin.BLL.Services
         /// <summary>
         /// With a debugger attached, the local development servers are used; the choice is fixed
         /// once, when the class initializes.
+        /// TELLAZO_SITE_ROOT and TELLAZO_API_ROOT, when set, come first.
         /// </summary>
-        private static readonly string SiteRoot = Debugger.IsAttached ? "http://localhost:4200" : "https://app.tellazo.example";
-        private static readonly string ApiSiteRoot = Debugger.IsAttached ? "https://localhost:44330" : "https://api.tellazo.example";
+        private static readonly string SiteRoot = Environment.GetEnvironmentVariable("TELLAZO_SITE_ROOT") ?? (Debugger.IsAttached ? "http://localhost:4200" : "https://app.tellazo.example");
+        private static readonly string ApiSiteRoot = Environment.GetEnvironmentVariable("TELLAZO_API_ROOT") ?? (Debugger.IsAttached ? "https://localhost:44330" : "https://api.tellazo.example");
         public static readonly string DownloadUrl = "https://www.tellazo.example/excel-add-in";
         /// <summary>
         /// The doubled braces leave a literal {0} for a later string.Format.

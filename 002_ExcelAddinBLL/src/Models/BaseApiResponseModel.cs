@@ -1,0 +1,7 @@
+namespace ExcelAddin.BLL.Models
+{
+    public class BaseApiResponseModel<T>
+    {
+        public T Data { get; set; }
+    }
+}
