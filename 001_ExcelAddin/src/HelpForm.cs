@@ -23,9 +23,6 @@ namespace ExcelAddin
         {
             Text = "Contact Tellazo support";
             ClientSize = new Size(402, 278);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
             sendButton.Click += sendButton_Click;
             Controls.AddRange(new Control[]

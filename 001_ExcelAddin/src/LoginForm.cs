@@ -20,9 +20,6 @@ namespace ExcelAddin
         {
             Text = "Sign In to Tellazo";
             ClientSize = new Size(322, 150);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
             AcceptButton = signInButton;
             signInButton.Click += signInButton_Click;
