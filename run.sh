@@ -16,9 +16,10 @@ dotnet build ExcelAddin.slnx -nologo -v quiet
 
 case "${1:-test}" in
     test)
-        export MONO_REGISTRY_PATH="$(mktemp -d)"
         packages_root="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')"
-        xvfb-run -a mono "$packages_root/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+        # Mono keeps the user's registry under the home folder: the tests get a temporary one.
+        export MONO_REGISTRY_PATH="$(mktemp -d)"
+        HOME="$MONO_REGISTRY_PATH" xvfb-run -a mono "$packages_root/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
             tests/ExcelAddin.Tests/bin/Debug/net48/ExcelAddin.Tests.dll -noshadow |
             awk '{ print } match($0, /Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+/) {
                 split(substr($0, RSTART, RLENGTH), n, /[^0-9]+/)

@@ -46,13 +46,13 @@ namespace ExcelAddin.Tests
             }
         }
 
-        /// <summary>Runs action on the first open form of type T, once a dialog has shown it.</summary>
-        protected static void OnDialog<T>(Action<T> action) where T : Form
+        /// <summary>Runs action on the first open form of type T (and title), once a dialog has shown it.</summary>
+        protected static void OnDialog<T>(Action<T> action, string title = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, args) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => title == null || f.Text == title);
                 if (form == null) return;
                 timer.Stop();
                 action(form);

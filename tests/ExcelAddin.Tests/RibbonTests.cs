@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using ExcelAddin.BLL.Services;
@@ -86,6 +87,9 @@ namespace ExcelAddin.Tests
             SignIn(Ann, "ann-pass");
             Assert.True(SignInBtn.Visible);
             Assert.False(Control<RibbonButton>("createReportBtn").Enabled);
+            Form message = null;
+            Until(() => (message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Subscription")) != null);
+            message.Invoke(new Action(message.Close));
 
             SignInPaid();
             Assert.True(Control<RibbonButton>("signOutBtn").Visible);
@@ -168,7 +172,7 @@ namespace ExcelAddin.Tests
         }
 
         [Fact]
-        public void EditAndCreate_TakeTheSavedReportIdFromThePage()
+        public void Edit_OpensTheEditorForThePickedReport()
         {
             SignInPaid();
             WebForm editor = null;
@@ -176,14 +180,22 @@ namespace ExcelAddin.Tests
             var edit = Control<RibbonDropDown>("editDropDown");
             edit.SelectedItem = edit.Items[1];
             edit.PerformSelectionChanged();
+
             Assert.Equal(11, editor.ExternalReportId);
             Assert.Null(edit.SelectedItem);
+        }
 
-            var creator = new WebForm();
-            creator.CreateReport(1);
-            Assert.Null(creator.ExternalReportId);
-            creator.SetReportId(13);
-            Assert.Equal(13, creator.ExternalReportId);
+        [Fact]
+        public void Create_RendersTheReportThePageSavedIntoANewSheet()
+        {
+            SignInPaid();
+            OnDialog<WebForm>(form => form.SetReportId(12));
+            OnDialog<Form>(box => box.DialogResult = DialogResult.Yes, "Report");
+            Control<RibbonButton>("createReportBtn").PerformClick();
+
+            Until(() => _excel.Sheets.Cast<Excel.Worksheet>().Any(s => s.Name == "Customers") && _excel.Interactive);
+            Assert.Equal("Globex", _excel.ActiveSheet.Cells[3, 1]);
+            Assert.Equal(3, OpenDropDown.Items.Count);
         }
 
         [Fact]
