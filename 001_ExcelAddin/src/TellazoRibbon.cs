@@ -443,9 +443,9 @@ namespace ExcelAddin
                     // The list is cleared and filled again on each "Refresh All", so workers from
                     // an earlier run are never started a second time.
                     _workers.Clear();
-                    // Every sheet that carries a ReportId property gets one worker. The worker is
+                    // Every worksheet that carries a ReportId property gets one worker. The worker is
                     // only queued here and started later, in a second pass.
-                    foreach (Excel.Worksheet sheet in Globals.ThisAddIn.Application.Sheets)
+                    foreach (Excel.Worksheet sheet in Globals.ThisAddIn.Application.Worksheets)
                     foreach (dynamic prop in sheet.CustomProperties)
                     {
                         if (prop.Name != "ReportId") continue;
