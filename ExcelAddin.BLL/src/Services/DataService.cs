@@ -274,7 +274,7 @@ namespace ExcelAddin.BLL.Services
             }
         }
 
-        public static T Get<T>(string url, bool userJwt = true, string userAgent = null)
+        public static T Get<T>(string url, bool useJwt = true, string userAgent = null)
         {
             // Set before each request because .NET Framework 4.0 does not use TLS 1.2 by default;
             // this is a process-wide setting.
@@ -287,7 +287,7 @@ namespace ExcelAddin.BLL.Services
 
             // Both operands are always evaluated; the header is added only when a token exists and
             // the caller asks for one.
-            if (!string.IsNullOrWhiteSpace(DataModel?.Jwt) & userJwt)
+            if (!string.IsNullOrWhiteSpace(DataModel?.Jwt) & useJwt)
             {
                 request.Headers["Authorization"] = $"Bearer {DataModel.Jwt}";
             }
@@ -307,7 +307,7 @@ namespace ExcelAddin.BLL.Services
         }
 
         public static T Post<T>(string url,
-            object data, bool userJwt = true, string userAgent = null)
+            object data, bool useJwt = true, string userAgent = null)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             var request = WebRequest.Create(url);
@@ -316,7 +316,7 @@ namespace ExcelAddin.BLL.Services
             ((HttpWebRequest)request).Referer = "https://tellazo.example";
             ((HttpWebRequest)request).UserAgent = userAgent ?? SettingsService.ApiUserAgent;
 
-            if (!string.IsNullOrWhiteSpace(DataModel?.Jwt) & userJwt)
+            if (!string.IsNullOrWhiteSpace(DataModel?.Jwt) & useJwt)
             {
                 request.Headers["Authorization"] = $"Bearer {DataModel.Jwt}";
             }
